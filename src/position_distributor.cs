@@ -136,10 +136,10 @@ public class position_distributor : MonoBehaviour {
     }
 
     public void release_wand_pos(int no){
-		if (no >= attacking_free_poses.Length || no < 0) {
+		if (no >= pos_free_lock_wand.Length || no < 0) {
 			return;			
 				}
-		attacking_free_poses[no] = false;
+		pos_free_lock_wand[no] = false;
 	}
 
 	/// <summary>

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the point that position_distributor hands this soldier, and its slot number.
+/// </summary>
+public class enemy_movement1 : MonoBehaviour {
+	public Transform next_pos;
+	public int pos_no = -1;
+
+	public void set_next_firing_pos(Transform pos, int no){
+		next_pos = pos;
+		pos_no = no;
+	}
+}
