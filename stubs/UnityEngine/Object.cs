@@ -98,9 +98,11 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T> ()
 		{
-			for (Transform t = transform; (object)t != null; t = t.parent)
-				if (t.gameObject.GetComponent<T> () != null)
-					return t.gameObject.GetComponent<T> ();
+			for (Transform t = transform; (object)t != null; t = t.parent) {
+				T c = t.gameObject.GetComponent<T> ();
+				if (c != null)
+					return c;
+			}
 			return default (T);
 		}
 
