@@ -15,7 +15,6 @@ public class EnemyTests
 		GameObject wave = Scene.Hidden ("wave");
 		Scene.Env (wave);
 		Scene.Play ();
-		Scene.Run ();
 		soldier.TakeDamage (15);
 		Assert.Equal (25, soldier.Health);
 		Assert.True (soldier.GetComponent<AIBehaviour> ().I_am_Alerted);
@@ -37,7 +36,6 @@ public class EnemyTests
 		AIHealth soldier = Scene.Soldier (new Vector3 (0, 0, 10));
 		Scene.Env ();
 		Scene.Play ();
-		Scene.Run ();
 		soldier.TakeDamage (1);
 		Assert.Equal (-110, soldier.Health);
 		Assert.True (Scene.Gui.level_complete_panel.activeSelf);
@@ -50,7 +48,6 @@ public class EnemyTests
 		Scene.Env ();
 		AIHealth soldier = Scene.Soldier (new Vector3 (0, 0, 10)), near = Scene.Soldier (new Vector3 (3, 0, 10)), far = Scene.Soldier (new Vector3 (30, 0, 10));
 		Scene.Play ();
-		Scene.Run ();
 		soldier.die_with_rocket ();
 		Assert.Equal ("dead_soldier", soldier.tag);
 		Assert.Equal (40, near.Health);
@@ -70,7 +67,6 @@ public class EnemyTests
 		barrel.explosion_particles = Scene.Boom;
 		AIHealth near = Scene.Soldier (new Vector3 (3, 0, 10)), mid = Scene.Soldier (new Vector3 (6, 0, 10)), far = Scene.Soldier (new Vector3 (20, 0, 10));
 		Scene.Play ();
-		Scene.Run ();
 		barrel.TakeDamage (Vector3.zero, Vector3.forward, 1f);
 		Assert.Equal (1, Scene.Count ("explosion"));
 		Assert.Equal (40, near.Health);
@@ -91,7 +87,6 @@ public class EnemyTests
 		enemy_damage near = Scene.Add<enemy_damage> (new Vector3 (1, 0, 10), "enemy_soldier"), mid = Scene.Add<enemy_damage> (new Vector3 (8, 0, 10), "enemy_soldier");
 		Transform hit = Scene.Make ("hit", new Vector3 (0, 0, 10)).transform;
 		Scene.Play ();
-		Scene.Run ();
 		rocket.rocket_hit (hit);
 		Assert.Equal (hit.position, rocket.transform.position);
 		Assert.Equal (1, Scene.Count ("explosion"));
@@ -113,7 +108,6 @@ public class EnemyTests
 		power.min_distance = 3f;
 		enemy_damage near = Scene.Add<enemy_damage> (new Vector3 (1, 0, 0), "enemy_soldier"), far = Scene.Add<enemy_damage> (new Vector3 (10, 0, 0), "enemy_soldier");
 		Scene.Play ();
-		Scene.Run ();
 		power.deactive_call ();
 		Assert.Equal ("blood(Clone)", power.transform.GetChild (0).name);
 		Assert.Equal ("blood(Clone)", power.magic_Point.transform.GetChild (0).name);
@@ -147,7 +141,6 @@ public class EnemyTests
 		enemy_movement1 first = Scene.Add<enemy_movement1> (), second = Scene.Add<enemy_movement1> ();
 		enemy_movement2 walker = Scene.Add<enemy_movement2> ();
 		Scene.Play ();
-		Scene.Run ();
 		d.get_random_position (first, -1);
 		d.get_random_position (second, -1);
 		Assert.Equal (1, first.pos_no + second.pos_no);
@@ -169,7 +162,6 @@ public class EnemyTests
 		position_distributor d = Distributor (1);
 		enemy_attacking_1 first = Scene.Add<enemy_attacking_1> (), second = Scene.Add<enemy_attacking_1> ();
 		Scene.Play ();
-		Scene.Run ();
 		d.get_random_attacking_pos_2 (first, -1);
 		Assert.Equal (0, first.pos_no);
 		d.get_random_attacking_pos_2 (second, -1);
@@ -194,7 +186,6 @@ public class EnemyTests
 		texture_no message = Scene.Add<texture_no> ();
 		message.obj = body;
 		Scene.Play ();
-		Scene.Run ();
 		SkinnedMeshRenderer smr = body.GetComponent<SkinnedMeshRenderer> ();
 		Assert.Null (shared.mainTexture);
 		Assert.InRange (damage.text_no, 0, 2);

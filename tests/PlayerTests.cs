@@ -22,7 +22,6 @@ public class PlayerTests
 		level.player_fly_start_pos = Scene.Make ("fly start", new Vector3 (0, 5, 0)).transform;
 		PlayerPrefs.SetInt ("TankExplosives", 3);
 		Scene.Play ();
-		Scene.Run ();
 		Assert.Equal (0, PlayerPrefs.GetInt ("TankExplosives"));
 		Assert.Equal (new Vector3 (1, 0, 2), player.transform.position);
 		Assert.Equal (new Vector3 (0, 5, 0), robot.transform.position);
@@ -41,7 +40,6 @@ public class PlayerTests
 		level.isFlyLevel = false;
 		level.player_start_pos = Scene.Make ("start", new Vector3 (1, 0, 2)).transform;
 		Scene.Play ();
-		Scene.Run ();
 		Assert.Equal (new Vector3 (1, 0, 2), player.transform.position);
 		Assert.True (player.GetComponent<Rigidbody> ().isKinematic);
 		Assert.True (player.GetComponent<ZipLineController> ().enabled);
@@ -54,7 +52,6 @@ public class PlayerTests
 		PlayerPrefs.SetInt ("ist_weapon_no", 2);
 		ShootBehaviour player = Scene.Player ();
 		Scene.Play ();
-		Scene.Run ();
 		List<InteractiveWeapon> slots = Slots (player);
 		Assert.Equal ("launcher", slots[3].label);
 		Assert.Equal ("rifle", slots[2].label);
@@ -72,7 +69,6 @@ public class PlayerTests
 		ShootBehaviour player = Scene.Player (false);
 		player_weapon_inventory inventory = player.GetComponent<player_weapon_inventory> ();
 		Scene.Play ();
-		Scene.Run ();
 		foreach (int i in new[] { 3, 1, 0 })
 			player.AddWeapon (Object.Instantiate (inventory.weapons[i], player.transform));
 		Assert.Equal (1, Active (player));
@@ -93,7 +89,6 @@ public class PlayerTests
 	{
 		ShootBehaviour player = Scene.Player ();
 		Scene.Play ();
-		Scene.Run ();
 		player.change_weapon_custom ();
 		Assert.Equal (3, Active (player));
 		player.change_weapon_custom ();
@@ -106,7 +101,6 @@ public class PlayerTests
 	{
 		ShootBehaviour player = Scene.Player ();
 		Scene.Play ();
-		Scene.Run ();
 		InteractiveWeapon pistol = Slots (player)[1];
 		Animator anim = player.GetComponent<Animator> ();
 		player.reload ();
@@ -138,7 +132,6 @@ public class PlayerTests
 		ShootBehaviour player = Scene.Player ();
 		player_damage_controller health = player.GetComponent<player_damage_controller> ();
 		Scene.Play ();
-		Scene.Run ();
 		Assert.Equal (150f, health.total_health);
 		Assert.Equal ("0", Scene.Gui.damage_text.text);
 		player.isShooting = true;
@@ -159,7 +152,6 @@ public class PlayerTests
 		ShootBehaviour player = Scene.Player ();
 		player_damage_controller health = player.GetComponent<player_damage_controller> ();
 		Scene.Play ();
-		Scene.Run ();
 		health.TakeDamage (30);
 		Assert.Equal (0, health.Health);
 		player.isShooting = true;

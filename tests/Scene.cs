@@ -50,7 +50,12 @@ static class Scene
 		return g;
 	}
 
-	public static void Play (int level = 1) { EngineHost.LoadLevel (level); }
+	// Loads the level and plays its first frame.
+	public static void Play (int level = 1)
+	{
+		EngineHost.LoadLevel (level);
+		EngineHost.Frame ();
+	}
 
 	public static void Run (int frames = 1)
 	{

@@ -17,7 +17,7 @@ public class SceneryTests
 		place.worker.speed = 10f;
 		place.worker.moving_positions = new[] { Scene.Make ("p0").transform, Scene.Make ("p1", new Vector3 (0, 10, 0)).transform, Scene.Make ("p2", new Vector3 (0, 20, 0)).transform };
 		Scene.Play ();
-		Scene.Run (50);
+		Scene.Run (49);
 		Assert.InRange (worker.transform.position.y, 7.9f, 8.3f);
 		Assert.True (anim.GetBool ("work"));
 		Scene.Run (50);
@@ -32,7 +32,7 @@ public class SceneryTests
 		moving_car_script car = Scene.Add<moving_car_script> ();
 		car.position = new[] { Scene.Make ("a").transform, Scene.Make ("b", new Vector3 (0, 0, 10)).transform, Scene.Make ("c", new Vector3 (10, 0, 10)).transform };
 		Scene.Play ();
-		Scene.Run (10);
+		Scene.Run (9);
 		Assert.Equal (Vector3.forward, car.transform.forward);
 		car.transform.position = new Vector3 (0, 0, 10);
 		Scene.Run (10);
@@ -52,7 +52,7 @@ public class SceneryTests
 		LeftRightTest side = Scene.Add<LeftRightTest> ();
 		side.target = Scene.Make ("target", new Vector3 (5, 0, 5)).transform;
 		Scene.Play ();
-		string printed = Scene.Printed (() => Scene.Run (3));
+		string printed = Scene.Printed (() => Scene.Run (2));
 		Assert.Equal (30f, spinner.transform.eulerAngles.y, 2);
 		Assert.Contains ("please! check your cordinate for rotating for rotate", printed);
 		Assert.Contains ("1", printed);
@@ -76,7 +76,7 @@ public class SceneryTests
 		gizmo.size = 2f;
 		Scene.Play ();
 		Assert.Equal ("blocker", tagger.tag);
-		Scene.Run (80);
+		Scene.Run (79);
 		Assert.False (hidden.gameObject.activeSelf);
 		Assert.True (removed);
 		Assert.Null (child.transform.parent);

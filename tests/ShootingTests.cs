@@ -21,7 +21,6 @@ public class ShootingTests
 		ShootBehaviour player = Scene.Player ();
 		AIHealth soldier = Scene.Soldier (new Vector3 (0, 1.6f, 10));
 		Scene.Play ();
-		Scene.Run ();
 		Animator anim = player.GetComponent<Animator> ();
 		Scene.Hold (true);
 		Scene.Run (15);
@@ -44,7 +43,6 @@ public class ShootingTests
 		Scene.Player ();
 		GameObject wall = Wall (new Vector3 (0, 1.6f, 10));
 		Scene.Play ();
-		Scene.Run ();
 		Scene.Hold (true);
 		Scene.Run (20);
 		Transform hole = wall.transform.GetChild (0);
@@ -62,7 +60,6 @@ public class ShootingTests
 		ShootBehaviour player = Scene.Player ();
 		Wall (new Vector3 (0, 1.6f, 10));
 		Scene.Play ();
-		Scene.Run ();
 		Scene.Hold (true);
 		Scene.Run (150);
 		AudioClip shot = player.GetComponent<player_weapon_inventory> ().weapons[weaponNo - 1].shotSound;
@@ -77,7 +74,6 @@ public class ShootingTests
 		GameObject wall = Wall (new Vector3 (0, 1.6f, 50));
 		wall.GetComponent<Collider> ().radius = 3f;
 		Scene.Play ();
-		Scene.Run ();
 		player.change_weapon_custom ();
 		InteractiveWeapon launcher = Scene.Field<List<InteractiveWeapon>> (player, "weapons")[3];
 		Scene.Hold (true);
@@ -115,7 +111,6 @@ public class ShootingTests
 		GameObject wall = Wall (new Vector3 (0, 0, 10), "Concrete");
 		AIHealth near = Scene.Soldier (new Vector3 (2, 0, 10)), mid = Scene.Soldier (new Vector3 (6, 0, 10)), far = Scene.Soldier (new Vector3 (20, 0, 10));
 		Scene.Play ();
-		Scene.Run ();
 		player_bullet_mover rocket = Fire (player, wall);
 		Scene.Run (20);
 		Assert.False (rocket);
@@ -135,7 +130,6 @@ public class ShootingTests
 		barrel.explosion_particles = Scene.Boom;
 		AIHealth soldier = Scene.Soldier (new Vector3 (10, 0, 10));
 		Scene.Play ();
-		Scene.Run ();
 		Fire (player, barrel.gameObject);
 		Fire (player, soldier.gameObject);
 		Scene.Run (20);
@@ -161,7 +155,6 @@ public class ShootingTests
 		AIHealth soldier = Scene.Soldier (new Vector3 (0, 0, 50));
 		GameObject planted = Tank (true), bare = Tank (false);
 		Scene.Play ();
-		Scene.Run ();
 		player.ExplodeTanks ();
 		Assert.Equal ("Kill all the enemies first to complete the objective", Scene.Gui.objective_text.text);
 		Object.Destroy (soldier.gameObject);
@@ -191,7 +184,6 @@ public class ShootingTests
 	{
 		ShootBehaviour player = Scene.Player ();
 		Scene.Play ();
-		Scene.Run ();
 		Animator anim = player.GetComponent<Animator> ();
 		Transform chest = anim.GetBoneTransform (HumanBodyBones.Chest);
 		Camera.main.transform.localRotation = Quaternion.Euler (20, 0, 0);
@@ -213,7 +205,6 @@ public class ShootingTests
 		player.RightHandCover = new Vector3 (0, 0, 10);
 		player.LeftArmShortAim = new Vector3 (0, 5, 0);
 		Scene.Play ();
-		Scene.Run ();
 		Animator anim = player.GetComponent<Animator> ();
 		anim.SetBool ("Cover", true);
 		anim.SetFloat (Animator.StringToHash ("Crouch"), 1f);

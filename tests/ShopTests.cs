@@ -100,7 +100,7 @@ public class ShopTests
 		Scene.Play ();
 		Assert.Single (ads.panels, p => p.activeSelf);
 		ads.off_all_panels ();
-		Scene.Run (251);
+		Scene.Run (250);
 		Assert.Single (ads.panels, p => p.activeSelf);
 		ads.enabled = false;
 		ads.off_all_panels ();
