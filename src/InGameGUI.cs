@@ -45,7 +45,7 @@ public class InGameGUI : MonoBehaviour {
 	}
 
 	public void rocket_finished(){
-		rocket_warning.SetActive (true);
+		rocket_warning.SetActive (PlayerPrefs.GetInt ("air_strike_count") <= 0);
 	}
 
 	public void rocket_warning_off(){

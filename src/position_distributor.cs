@@ -72,15 +72,16 @@ public class position_distributor : MonoBehaviour {
     {
         counter_wand = Random.Range(0, wandering_pos.Length);
 
-        while (attacking_free_poses[counter_attack_pos])
+        while (pos_free_lock_wand[counter_wand])
         {
-            counter_attack_pos = Random.Range(0, attacking_positions.Length);
+            counter_wand = Random.Range(0, wandering_pos.Length);
         }
 
         if (recieve != -1)
         {
             pos_free_lock_wand[recieve] = false;
         }
+        pos_free_lock_wand[counter_wand] = true;
         move_script.next_pos_is(wandering_pos[counter_wand], counter_wand);
     }
 

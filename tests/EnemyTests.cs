@@ -153,7 +153,8 @@ public class EnemyTests
 		Assert.Equal (second.pos_no, first.pos_no);
 		Assert.False (d.pos_free_lock_wand[held]);
 		d.get_random_pos_2 (walker, -1);
-		Assert.Same (d.wandering_pos[walker.pos_no], walker.next_pos);
+		Assert.Same (d.wandering_pos[held], walker.next_pos);
+		Assert.True (d.pos_free_lock_wand[held]);
 	}
 
 	[Fact]

@@ -74,14 +74,19 @@ public class PlayerTests
 		Assert.Equal (1, Active (player));
 		player.change_weapon_custom ();
 		Assert.Equal (2, Active (player));
+		PlayerPrefs.SetInt ("air_strike_count", 3);
 		player.change_weapon_custom ();
 		Assert.Equal (3, Active (player));
 		Assert.True (Scene.Gui.rocket_btn.activeSelf);
+		Assert.False (Scene.Gui.rocket_warning.activeSelf);
 		player.change_weapon_custom ();
 		Assert.Equal (2, Active (player));
 		Assert.False (Scene.Gui.rocket_btn.activeSelf);
 		Assert.True (Slots (player)[2].gameObject.activeSelf);
 		Assert.False (Slots (player)[3].gameObject.activeSelf);
+		PlayerPrefs.SetInt ("air_strike_count", 0);
+		player.change_weapon_custom ();
+		Assert.True (Scene.Gui.rocket_warning.activeSelf);
 	}
 
 	[Fact]
