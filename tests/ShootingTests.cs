@@ -208,11 +208,11 @@ public class ShootingTests
 		Animator anim = player.GetComponent<Animator> ();
 		anim.SetBool ("Cover", true);
 		anim.SetFloat (Animator.StringToHash ("Crouch"), 1f);
-		Scene.Run ();
+		Scene.Run (2);
 		Assert.Equal (10f, anim.GetBoneTransform (HumanBodyBones.RightHand).localEulerAngles.z, 2);
 		player.GetComponent<AimBehaviour> ().zoom ();
-		Scene.Run ();
-		Assert.Equal (10f, anim.GetBoneTransform (HumanBodyBones.RightHand).localEulerAngles.z, 2);
+		Scene.Run (2);
+		Assert.Equal (0f, anim.GetBoneTransform (HumanBodyBones.RightHand).localEulerAngles.z, 2);
 		Assert.Equal (5f, anim.GetBoneTransform (HumanBodyBones.LeftUpperArm).localEulerAngles.y, 2);
 	}
 }

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's rendering, animation, sound and camera components.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -92,6 +94,21 @@ namespace UnityEngine
 		public void SetBoneLocalRotation (HumanBodyBones humanBoneId, Quaternion rotation)
 		{
 			GetBoneTransform (humanBoneId).localRotation = rotation;
+		}
+
+		// With no clips, the animated pose is the one the bones had when the level woke; the host
+		// writes it to the bones every frame, before OnAnimatorIK and LateUpdate.
+		Dictionary<Transform, Quaternion> pose = new Dictionary<Transform, Quaternion> ();
+
+		void Awake ()
+		{
+			pose = Enum.GetValues<HumanBodyBones> ().Select (GetBoneTransform).Where (t => t).ToDictionary (t => t, t => t.localRotation);
+		}
+
+		internal void WritePose ()
+		{
+			foreach (var bone in pose)
+				bone.Key.localRotation = bone.Value;
 		}
 	}
 }

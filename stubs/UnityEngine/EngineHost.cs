@@ -26,8 +26,9 @@ namespace UnityEngine
 			return g;
 		}
 
-		// One frame: Start for new scripts, Update, coroutines, Invoke timers, OnAnimatorIK(0)
-		// beside an Animator, LateUpdate, then the destroys that are due.
+		// One frame: Start for new scripts, Update, coroutines, Invoke timers, the Animators' pose,
+		// OnAnimatorIK(0) beside an Animator, LateUpdate, then the destroys that are due. A script's
+		// exception is logged and the frame goes on.
 		public static void Frame (float seconds = 0.02f)
 		{
 			Time.frameCount++;
@@ -48,6 +49,8 @@ namespace UnityEngine
 					if (i.owner)
 						Call (i.owner, i.name);
 				}
+			foreach (Animator a in objects.Where (g => g.activeInHierarchy).Select (g => g.GetComponent<Animator> ()).Where (a => a && a.enabled))
+				a.WritePose ();
 			Each (Live ().FindAll (c => c.GetComponent<Animator> ()), "OnAnimatorIK", true, 0);
 			Each (Live (), "LateUpdate");
 			foreach (var d in doomed.ToList ())
@@ -115,9 +118,15 @@ namespace UnityEngine
 				return false;
 			ParameterInfo[] p = m.GetParameters ();
 			object value = args.Length == 0 || args[0] == null || p.Length == 0 ? null : Convert.ChangeType (args[0], p[0].ParameterType);
-			m.Invoke (c, BindingFlags.DoNotWrapExceptions, null, p.Length == 0 ? null : new[] { value }, null);
+			try {
+				m.Invoke (c, BindingFlags.DoNotWrapExceptions, null, p.Length == 0 ? null : new[] { value }, null);
+			} catch (Exception e) {
+				Log (e);
+			}
 			return true;
 		}
+
+		static void Log (Exception e) { Debug.LogError (e.GetType ().Name + ": " + e.Message); }
 
 		internal static void Wake (Component c)
 		{
@@ -154,9 +163,16 @@ namespace UnityEngine
 			return r;
 		}
 
+		// A coroutine that throws ends.
 		static void Step (Coroutine r)
 		{
-			if (!r.routine.MoveNext ()) {
+			bool more = false;
+			try {
+				more = r.routine.MoveNext ();
+			} catch (Exception e) {
+				Log (e);
+			}
+			if (!more) {
 				r.stopped = true;
 				routines.Remove (r);
 				return;
