@@ -192,7 +192,6 @@ public class ShootingTests
 		Assert.Equal (28f, chest.eulerAngles.x, 2);
 		Assert.False (anim.GetBool ("BlockedAim"));
 		Scene.Make ("post", new Vector3 (0, 1.46f, 0.38f)).AddComponent<Collider> ().radius = 0.1f;
-		chest.localRotation = Quaternion.identity;
 		Scene.Run ();
 		Assert.True (anim.GetBool ("BlockedAim"));
 		Assert.Equal (0f, chest.eulerAngles.x, 2);
