@@ -39,10 +39,10 @@ public class on_barrel_explode : HealthManager {
 				// An AI under 5 units away takes 1000 damage, one from 5 up to 8 takes 50, and one
 				// at 8 or more takes none.
 				if (distance < min_explode_distance && ai != null) {
-					ai.SendMessage("TakeDamage", 1000f);
+					ai.SendMessage("TakeDamage", 1000);
 
 				} else if (distance < max_explode_distance && ai != null) {
-					ai.SendMessage("TakeDamage", 50f);
+					ai.SendMessage("TakeDamage", 50);
 				}
 
 				// Every AI is alerted, whatever its distance.

@@ -45,9 +45,9 @@ public class player_bullet_mover : MonoBehaviour {
 			if(g != null) {
 				float distance = Vector3.Distance(g.transform.position, transform.position);
 				if(distance < 3f && g!=null) {
-					g.SendMessage("TakeDamage",1000f);
+					g.SendMessage("TakeDamage",1000);
 				}else if(distance<  8f && g!=null){
-					g.SendMessage("TakeDamage",50f);
+					g.SendMessage("TakeDamage",50);
 				}
 				g.SendMessage("start_shooting",SendMessageOptions.DontRequireReceiver);
 			}

@@ -105,7 +105,8 @@ namespace UnityEngine
 					Call (c, name, args);
 		}
 
-		// Calls the method of that name with no or one parameter, converting a number to its type.
+		// Calls the method of that name with no or one parameter. As in the engine, a value that is
+		// not of the parameter's type fails the call with an error.
 		internal static bool Call (Component c, string name, params object[] args)
 		{
 			if (!methods.TryGetValue ((c.GetType (), name), out MethodInfo m)) {
@@ -117,7 +118,11 @@ namespace UnityEngine
 			if (m == null)
 				return false;
 			ParameterInfo[] p = m.GetParameters ();
-			object value = args.Length == 0 || args[0] == null || p.Length == 0 ? null : Convert.ChangeType (args[0], p[0].ParameterType);
+			object value = args.Length == 0 || p.Length == 0 ? null : args[0];
+			if (value != null && !p[0].ParameterType.IsInstanceOfType (value)) {
+				Debug.LogError ("Failed to call " + name + " of " + c.GetType ().Name + " with a " + value.GetType ().Name);
+				return true;
+			}
 			try {
 				m.Invoke (c, BindingFlags.DoNotWrapExceptions, null, p.Length == 0 ? null : new[] { value }, null);
 			} catch (Exception e) {

@@ -174,9 +174,9 @@ namespace UnrealFPS.AI
 
                                         float dist = Vector3.Distance (one_enemy.transform.position, transform.position);
                                         if (dist < 5 && one_enemy != null)
-                                                one_enemy.SendMessage ("TakeDamage", 1000.0f);
-                                        else if (dist < 5 && one_enemy != null)
-                                                one_enemy.SendMessage ("TakeDamage", (50.0f));
+                                                one_enemy.SendMessage ("TakeDamage", 1000);
+                                        else if (dist < 8 && one_enemy != null)
+                                                one_enemy.SendMessage ("TakeDamage", (50));
 					
                                         // This goes to every live AI in the scene, not only those
                                         // within 5 units. DontRequireReceiver keeps objects
