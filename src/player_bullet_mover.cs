@@ -68,7 +68,7 @@ public class player_bullet_mover : MonoBehaviour {
 		// Exact equality works because MoveTowards lands exactly on the target once it is within
 		// one step.
 		if (transform.position == target) {
-			if(is_rocket ){
+			if(is_rocket && target_object != null){
 				if(target_object.tag =="explosion_barrel" ){
 					target_object.SendMessage("explode_barrel");
 				}else{
@@ -94,7 +94,7 @@ public class player_bullet_mover : MonoBehaviour {
 							target_object.GetComponent<UnrealFPS.AI.AIHealth>().die_with_rocket();
 						}
 						
-					}else if(target_object.transform.parent.gameObject.tag =="AI"){
+					}else if(target_object.transform.parent != null && target_object.transform.parent.gameObject.tag =="AI"){
 							// Handles colliders that sit on a child of an AI-tagged parent.
 							Instantiate(explosion,transform.position, Quaternion.identity);	
 							

@@ -132,10 +132,14 @@ public class ShootingTests
 		Scene.Play ();
 		Fire (player, barrel.gameObject);
 		Fire (player, soldier.gameObject);
+		player_bullet_mover untagged = Fire (player, Wall (new Vector3 (0, 0, -10))), gone = Fire (player, Wall (new Vector3 (0, 0, -5)));
+		Object.Destroy (gone.target_object);
 		Scene.Run (20);
 		Assert.False (barrel);
 		Assert.False (soldier);
-		Assert.Equal ("dead_soldier", soldier.gameObject.tag);
+		Assert.Equal (1, player.totalEnemiesInEnvironment);
+		Assert.False (untagged);
+		Assert.False (gone);
 	}
 
 	static GameObject Tank (bool planted)

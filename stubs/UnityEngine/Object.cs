@@ -50,7 +50,13 @@ namespace UnityEngine
 
 	public sealed class GameObject : Object
 	{
-		public string tag = "Untagged";
+		string tagName = "Untagged";
+		// As in the engine, a destroyed object's tag can't be read.
+		public string tag
+		{
+			get { if (destroyed) throw new System.InvalidOperationException (name + " has been destroyed"); return tagName; }
+			set { tagName = value; }
+		}
 		public int layer;
 		internal readonly List<Component> components = new List<Component> ();
 		internal bool active = true, prefab;
