@@ -346,7 +346,7 @@ public	class	ShootBehaviour : GenericBehaviour
 				}
 			} else {
 				// No Hit -> Draw the shot.
-				Vector3 destination = ray.direction * 500f - ray.origin;
+				Vector3 destination = ray.direction * 500f + ray.origin;
 				// Misses draw only the tracer, with no sparks and no hole.
 				this.DrawShoot (weapons [weapon].gameObject, destination, Vector3.up, null, false, false);
 			}
@@ -386,7 +386,7 @@ public	class	ShootBehaviour : GenericBehaviour
 				}
 		} else {
 			// No Hit -> Draw the shot.
-			Vector3 destination = ray2.direction * 500f - ray2.origin;
+			Vector3 destination = ray2.direction * 500f + ray2.origin;
 			this.DrawShoot (weapons [weapon].gameObject, destination, Vector3.up, null, false, false);
 		}
 		// Sound and shot cadence.

@@ -95,6 +95,24 @@ public class ShootingTests
 		Assert.Equal (2, Scene.Count ("rocket"));
 	}
 
+	[Theory]
+	[InlineData (false)]
+	[InlineData (true)]
+	public void A_miss_away_from_the_origin_draws_the_tracer_ahead (bool rocket)
+	{
+		PlayerPrefs.SetInt ("air_strike_count", 1);
+		ShootBehaviour player = Scene.Player ();
+		player.transform.position = new Vector3 (1000, 0, 0);
+		player.shot.tag = "shot";
+		player.shot.SetActive (false);
+		Scene.Play ();
+		if (rocket)
+			player.change_weapon_custom ();
+		Scene.Hold (true);
+		Scene.Run (20);
+		Assert.True (GameObject.FindGameObjectWithTag ("shot").transform.forward.z > 0.99f);
+	}
+
 	static player_bullet_mover Fire (ShootBehaviour player, GameObject at)
 	{
 		player_bullet_mover rocket = Object.Instantiate (player.rocket_bullet, Vector3.zero, Quaternion.identity).GetComponent<player_bullet_mover> ();
