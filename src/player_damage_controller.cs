@@ -138,8 +138,8 @@ public class player_damage_controller : MonoBehaviour,IHealthCallbacks {
 
 	public bool IsAlive
 	{
-		// Alive means under 100 damage, regardless of total_health.
-		get { return overall_damage < 100; }
+		// Alive means under total_health damage.
+		get { return overall_damage < total_health; }
 	}
 
 	public int MaxHealth

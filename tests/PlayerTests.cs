@@ -142,6 +142,7 @@ public class PlayerTests
 		player.isShooting = true;
 		player.SendMessage ("TakeDamage", 100);
 		Assert.Equal ("100", Scene.Gui.damage_text.text);
+		Assert.True (health.IsAlive);
 		Assert.True (Camera.main.GetComponent<RFX4_CameraShake> ().enabled);
 		Assert.False (Scene.Gui.level_failed_panel.activeSelf);
 		health.make_damage (50f);
