@@ -6,6 +6,7 @@ public class on_barrel_explode : HealthManager {
 	float max_explode_distance = 8f;
 	float min_explode_distance = 5f;
 	public bool is_truck;
+	bool exploded;
 	
 	void Start() {
 	}
@@ -18,6 +19,11 @@ public class on_barrel_explode : HealthManager {
 	}
 	
 	public void explode_barrel() {
+		// A hit before the barrel is removed a frame later explodes it no second time.
+		if (exploded) {
+			return;
+		}
+		exploded = true;
 		Instantiate(explosion_particles, transform.position, Quaternion.Euler(-90f, 0f, 0f));
 		if (GameObject.FindGameObjectWithTag("interactive_sound") != null) {
 			GameObject.FindGameObjectWithTag("interactive_sound").SendMessage("barrel_shot_sound");

@@ -92,7 +92,7 @@ public class position_distributor : MonoBehaviour {
     public void get_random_attacking_pos_2(enemy_attacking_1 attack_script, int recieve)
     {
         counter_attack_pos = Random.Range(0, attacking_positions.Length);
-        counter++;
+        counter = 1;
         while (attacking_free_poses[counter_attack_pos] && counter <= 4)
         {
             counter++;
