@@ -337,7 +337,7 @@ public	class	ShootBehaviour : GenericBehaviour
 				// EndReloadWeapon.
 				if (hit.collider.transform != this.transform ) {
 					point_tos = weapons [weapon].point_to_spawn ;
-					GameObject bullet_obj = Instantiate (rocket_bullet, point_tos.position, Quaternion.identity) as GameObject;
+					GameObject bullet_obj = Instantiate (rocket_bullet, point_tos.position, Quaternion.identity);
 					player_bullet_mover player_bullet_script = bullet_obj.GetComponent<player_bullet_mover> ();
 					player_bullet_script.target_object = hit.collider.transform.gameObject;
 					player_bullet_script.target = hit.point;
@@ -411,7 +411,7 @@ public	class	ShootBehaviour : GenericBehaviour
 		this.muzzleFlash.transform.localEulerAngles = Vector3.back * 90;
 
 		// If a shot exists, instantiate it
-		GameObject _shot = (GameObject) Instantiate (shot);
+		GameObject _shot = Instantiate (shot);
 		// Clones share the template's parent, and the template itself stays inactive.
 		_shot.SetActive (true);
 		_shot.transform.position = gunMuzzlePos;
@@ -420,7 +420,7 @@ public	class	ShootBehaviour : GenericBehaviour
 
 		// If sparks exists, instantiate it.
 		if (placeSparks) {
-			GameObject _spark = (GameObject) Instantiate (sparks) as GameObject;
+			GameObject _spark = Instantiate (sparks);
 			_spark.SetActive (true);
 			_spark.transform.position = destination;
 			_spark.transform.parent = sparks.transform.parent;
@@ -439,7 +439,7 @@ public	class	ShootBehaviour : GenericBehaviour
 			// order. With 50, the 51st shot reuses index 0 and the slot becomes 1.
 			if (this.bulletHoles.Count < this.maxBulletHoles) {
 				// Create a bullet hole, set material and random rotation.
-				bulletHoleObject = GameObject.CreatePrimitive (PrimitiveType.Quad) as GameObject;
+				bulletHoleObject = GameObject.CreatePrimitive (PrimitiveType.Quad);
 				bulletHoleObject.GetComponent<MeshRenderer>().material = bulletHole;
 				// With the collider off, holes cannot catch later raycasts.
 				bulletHoleObject.GetComponent<Collider> ().enabled = false;

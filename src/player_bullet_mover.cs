@@ -40,7 +40,7 @@ public class player_bullet_mover : MonoBehaviour {
 	/// object also gets start_shooting, whether hit or not.
 	/// </summary>
 	IEnumerator check_and_strike(){
-		GameObject[] objs = GameObject.FindGameObjectsWithTag("AI") as GameObject[]; 
+		GameObject[] objs = GameObject.FindGameObjectsWithTag("AI"); 
 		foreach(GameObject g in objs) {
 			if(g != null) {
 				float distance = Vector3.Distance(g.transform.position, transform.position);

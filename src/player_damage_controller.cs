@@ -29,7 +29,7 @@ public class player_damage_controller : MonoBehaviour,IHealthCallbacks {
 		level_no = GameManager.level_no;
 		// Shrinks with the level: level 4 gives 1.2 - 0.2 = 1.0. From level 18 it is clamped at
 		// 0.30.
-		healed_time = 1.2f - ((float)level_no * 0.05f);
+		healed_time = 1.2f - (level_no * 0.05f);
 		healed_time = Mathf.Clamp (healed_time, 0.30f, 1.2f);
 
 		show_damage ();
@@ -61,7 +61,7 @@ public class player_damage_controller : MonoBehaviour,IHealthCallbacks {
 						if (GameObject.FindGameObjectWithTag ("interactive_sound") != null) {
 								GameObject.FindGameObjectWithTag ("interactive_sound").SendMessage ("player_hit");
 						}
-			((RFX4_CameraShake)Camera.main.gameObject.GetComponent<RFX4_CameraShake>()).enabled=true;
+			Camera.main.gameObject.GetComponent<RFX4_CameraShake>().enabled=true;
 			can_damage = false;
 
 						// Damage only accumulates. Death triggers once the total reaches
@@ -87,7 +87,7 @@ public class player_damage_controller : MonoBehaviour,IHealthCallbacks {
 			if (GameObject.FindGameObjectWithTag ("interactive_sound") != null) {
 				GameObject.FindGameObjectWithTag ("interactive_sound").SendMessage ("player_hit");
 			}
-			((RFX4_CameraShake)Camera.main.gameObject.GetComponent<RFX4_CameraShake>()).enabled=true;
+			Camera.main.gameObject.GetComponent<RFX4_CameraShake>().enabled=true;
 			can_damage = false;
 			armour_Damage = armour_Damage + current_damage;
 		}

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class player_weapon_inventory : MonoBehaviour
@@ -9,12 +8,10 @@ public class player_weapon_inventory : MonoBehaviour
 
 	private void Start()
 	{
-		obj = UnityEngine.Object.Instantiate(weapons[3], base.transform);
+		obj = Instantiate(weapons[3], transform);
 		obj.take_weapon = true;
-		int num = game_data.Instance.get_ist_weapon_no();
 		// Saved weapon number is 1-based; shift to a 0-based array index.
-		num--;
-		obj = UnityEngine.Object.Instantiate(weapons[num], base.transform);
+		obj = Instantiate(weapons[game_data.Instance.get_ist_weapon_no() - 1], transform);
 		obj.take_weapon = true;
 	}
 }

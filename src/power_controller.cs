@@ -34,7 +34,7 @@ public class power_controller : MonoBehaviour {
 			// MagicEffects entry. None of it runs when the array is empty.
 			GameObject.FindGameObjectWithTag("SoloMoManager").GetComponent<SlowMotion>().StartSlowMo(0.8f);
 					
-					GameObject[] objs = GameObject.FindGameObjectsWithTag("enemy_soldier") as GameObject[];
+					GameObject[] objs = GameObject.FindGameObjectsWithTag("enemy_soldier");
 					foreach (GameObject g in objs) {
 						if (g != null) {
 							float distance = Vector3.Distance (g.transform.position, transform.position);

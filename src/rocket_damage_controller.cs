@@ -32,7 +32,7 @@ public class rocket_damage_controller : MonoBehaviour {
     {
         // The scan runs one frame after the explosion spawns.
         yield return null;
-        GameObject[] objs = GameObject.FindGameObjectsWithTag("enemy_soldier") as GameObject[];
+        GameObject[] objs = GameObject.FindGameObjectsWithTag("enemy_soldier");
         foreach (GameObject g in objs)
         {
             if (g != null)

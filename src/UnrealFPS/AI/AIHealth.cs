@@ -176,7 +176,7 @@ namespace UnrealFPS.AI
                                         if (dist < 5 && one_enemy != null)
                                                 one_enemy.SendMessage ("TakeDamage", 1000);
                                         else if (dist < 8 && one_enemy != null)
-                                                one_enemy.SendMessage ("TakeDamage", (50));
+                                                one_enemy.SendMessage ("TakeDamage", 50);
 					
                                         // This goes to every live AI in the scene, not only those
                                         // within 5 units. DontRequireReceiver keeps objects
@@ -192,7 +192,7 @@ namespace UnrealFPS.AI
 				GameObject.FindGameObjectWithTag ("interactive_sound").SendMessage ("barrel_shot_sound");
 
                         if (GameObject.FindGameObjectWithTag ("ingame_music") != null)
-                                GameObject.FindGameObjectWithTag ("ingame_music").SendMessage ("change_music", (int)2);
+                                GameObject.FindGameObjectWithTag ("ingame_music").SendMessage ("change_music", 2);
                         
 			// The scan, sound and music change must come first. Destroying this object also ends
 			// the coroutine running on it.
