@@ -118,12 +118,12 @@ public	class	ShootBehaviour : GenericBehaviour
 	  };
 
 		// Get all bones for the advanced adjustments.
-		Transform hips = behaviourManager.GetAnim.GetBoneTransform (HumanBodyBones.Neck);
+		Transform neck = behaviourManager.GetAnim.GetBoneTransform (HumanBodyBones.Neck);
 
-		// This local shadows the hips field. It holds the neck bone, or the head's parent when the
-		// rig has no neck, and only feeds the cast origin and hand distance below.
-		if (!hips) {
-			hips = behaviourManager.GetAnim.GetBoneTransform (HumanBodyBones.Head).parent;
+		// The head's parent stands in when the rig has no neck. The neck only feeds the cast origin
+		// and hand distance below.
+		if (!neck) {
+			neck = behaviourManager.GetAnim.GetBoneTransform (HumanBodyBones.Head).parent;
 		}
 
 		this.hips = behaviourManager.GetAnim.GetBoneTransform (HumanBodyBones.Hips);
@@ -145,10 +145,10 @@ public	class	ShootBehaviour : GenericBehaviour
 		this.shotDecay = this.originalShotDecay;
 
 		// Get relative origin so the raycast can detect obstacles between camera and the player.
-		this.castRelativeOrigin = hips.position - this.transform.position;
+		this.castRelativeOrigin = neck.position - this.transform.position;
 		// The reach is 1.5 times the bone-to-hand distance, so 0.4 gives 0.6. CheckforBlockedAim
 		// casts 0.1 less than this.
-		this.distToHand = (this.rightHand.position - hips.position).magnitude * 1.5f;
+		this.distToHand = (this.rightHand.position - neck.position).magnitude * 1.5f;
 
 		// Avoid shot masks into ignore raycast and ignore shots
 		this.shotMask = ~(1 << LayerMask.NameToLayer("Ignore Shot") | 1 << LayerMask.NameToLayer("Ignore Raycast"));
