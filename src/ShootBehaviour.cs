@@ -263,7 +263,7 @@ public	class	ShootBehaviour : GenericBehaviour
 					isShooting = false;
 
 					cros_hair.GetComponent<Animation> ().enabled = false;
-					cros_hair.transform.localScale  = new Vector3 (1, 1, 1);
+					cros_hair.transform.localScale  = Vector3.one;
 					this.change_pos_during_cover ();
 				}
 			}
@@ -299,7 +299,7 @@ public	class	ShootBehaviour : GenericBehaviour
 			// reloading.
 			if (cros_hair.activeInHierarchy) {
 				cros_hair.GetComponent<Animation> ().enabled = false;
-				cros_hair.transform.localScale  = new Vector3 (1, 1, 1);
+				cros_hair.transform.localScale  = Vector3.one;
 			}
 			return;
 		}
