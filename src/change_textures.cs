@@ -10,15 +10,15 @@ public class change_textures : MonoBehaviour {
 		if (not_random) {
 						return;
 				}
-		int so = Random.Range (0, textures.Length);
+		int texture_index = Random.Range (0, textures.Length);
 
 		SkinnedMeshRenderer smr = gameObject.GetComponent<SkinnedMeshRenderer> ();
 		// Reading material creates a per-renderer material instance, so other enemies keep their
 		// own textures.
-		smr.material.mainTexture = textures [so];
+		smr.material.mainTexture = textures [texture_index];
 		// Stores the chosen index on a root-level enemy_damage, if there is one.
 		if (transform.root.gameObject.GetComponent<enemy_damage> () != null) {
-						transform.root.gameObject.GetComponent<enemy_damage> ().text_no = so;
+						transform.root.gameObject.GetComponent<enemy_damage> ().text_no = texture_index;
 		}
 	}
 	
